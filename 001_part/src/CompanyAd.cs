@@ -183,14 +183,14 @@ public class CompanyAd : MonoBehaviour {
 			adcounter = 0.0f;
 	
 			// Same rule as the first pick, and it also avoids repeating the previous banner. A
-			// step that lands on apptype draws again.
+			// step that lands on apptype or the previous banner draws again.
 			while(true){
 				adno = Mathf.FloorToInt(Random.value * admax);
 				if( (adno == oldadno) || adno == apptype){
 					adno ++;
 					if(adno >= admax)adno = 0;
 					
-					if( adno == apptype ) continue;
+					if( adno == apptype || adno == oldadno ) continue;
 				}
 				break;
 			}
@@ -287,6 +287,7 @@ public class CompanyAd : MonoBehaviour {
 		 else {
 			iphone_mat.SetPass(0);
 		 }
+		GL.Begin(GL.QUADS);
 		switch(adno){
 			// スキージャンプpico
 			case 0:{
@@ -349,6 +350,7 @@ public class CompanyAd : MonoBehaviour {
 			}
 			break;
 		}
+		GL.End();
 	}
 	
 	//----------
@@ -358,6 +360,8 @@ public class CompanyAd : MonoBehaviour {
 		if(myad == 0)return false;
 
 		if(putflg == 0)return false;
+
+		if(!touch_enable)return false;
 
 		if(Input.GetButtonDown("Fire1")) {
 			var touch = Input.mousePosition;
