@@ -12,10 +12,6 @@ public class CompanyAdTests : SceneTest {
 		return Regex.Matches(text, @"-?[\d.]+").Select(m => float.Parse(m.Value)).ToArray();
 	}
 
-	static string Vertex(float x, float y, float u, float v) {
-		return "GL.Vertex3 (" + x + ", " + y + ", 0) uv (" + u + ", " + v + ")";
-	}
-
 	// The banner drawn this frame on a pad's atlas: its strips stand 128 pixels apart from 934 down.
 	int DrawnBanner() {
 		float v = Numbers(Lines().Single(l => l.StartsWith("DrawTexture")).Split(" uv ")[1])[1];
@@ -204,11 +200,7 @@ public class MelletiaAdBaseTests : SceneTest {
 
 public class TextureSupportTests : SceneTest {
 	static string[] Quad(float left, float bottom, float right, float top, float u0, float v0, float u1, float v1) {
-		return new[] {
-			"GL.Vertex3 (" + left + ", " + bottom + ", 0) uv (" + u0 + ", " + v0 + ")",
-			"GL.Vertex3 (" + left + ", " + top + ", 0) uv (" + u0 + ", " + v1 + ")",
-			"GL.Vertex3 (" + right + ", " + top + ", 0) uv (" + u1 + ", " + v1 + ")",
-			"GL.Vertex3 (" + right + ", " + bottom + ", 0) uv (" + u1 + ", " + v0 + ")" };
+		return new[] { Vertex(left, bottom, u0, v0), Vertex(left, top, u0, v1), Vertex(right, top, u1, v1), Vertex(right, bottom, u1, v0) };
 	}
 
 	[Fact]

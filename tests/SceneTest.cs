@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +37,10 @@ public abstract class SceneTest : IDisposable {
 		mOut = new StringWriter();
 		Console.SetOut(mOut);
 		return lines;
+	}
+
+	protected static string Vertex(float x, float y, float u, float v) {
+		return "GL.Vertex3 (" + x + ", " + y + ", 0) uv (" + u + ", " + v + ")";
 	}
 
 	protected static void Start() {

@@ -68,7 +68,6 @@ public class GameMenu {
      */
     public static void CreateResultSelectMenu(bool list_flag, bool retry_flag, bool next_stage_flag, bool challenge_flag) {
         gpResultSelectMenu = new GameObject("ResultSelectMenu");
-        mPushBtn = null;
         if (list_flag) createButton(eBtn.Result_Select);
         if (retry_flag) createButton(eBtn.Result_Retry);
         if (next_stage_flag) createButton(eBtn.Result_Next);
