@@ -179,6 +179,7 @@ public class ShopTests : SceneTest {
 		OpenShop();
 		Host.Frame(0.1f);
 		Assert.True(ShopManage.RequestDialog());
+		Assert.False(ShopManage.RequestBuy(ShopManage.eItem.FullGame));
 		for (int i = 0; i < 5; i++) Host.Frame(0.1f);
 		Assert.Contains("Dialog Jump for ShopManage: yes / no", Lines());
 		Assert.False(ShopManage.ExecDialog());
