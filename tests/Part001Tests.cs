@@ -18,17 +18,26 @@ public class CompanyAdTests : SceneTest {
 		return (int)Math.Round((934 - v * 1024) / 128);
 	}
 
+	// A banner started on a screen of that size, drawn once.
+	static void StartAd(int width, int height) {
+		Screen.width = width;
+		Screen.height = height;
+		Host.AddCompanyAd();
+		Start();
+		Host.Frame(0.1f);
+	}
+
+	static bool Shown(string line) {
+		return line.StartsWith("DrawTexture") || line.StartsWith("OpenURL") || line.StartsWith("GL.Vertex3");
+	}
+
 	[Theory]
 	[InlineData(320, 480, "iphone_tex (0, 0, 320, 50)")]
 	[InlineData(1136, 640, "ipad_tex (496, 0, 640, 100)")]
 	[InlineData(1024, 768, "ipad_tex (296, 0, 728, 66)")]
 	[InlineData(2048, 1536, "ipad_tex (592, 0, 1456, 132)")]
 	public void SetsUpForTheScreenRightAligned(int width, int height, string drawn) {
-		Screen.width = width;
-		Screen.height = height;
-		Host.AddCompanyAd();
-		Start();
-		Host.Frame(0.1f);
+		StartAd(width, height);
 		Assert.StartsWith("DrawTexture " + drawn + " uv ", Lines().Single(l => l.StartsWith("DrawTexture")));
 	}
 
@@ -37,15 +46,11 @@ public class CompanyAdTests : SceneTest {
 	[InlineData(1136, 640, 6)]
 	[InlineData(1024, 768, 5)]
 	public void ChangesBannerEvery40Seconds(int width, int height, int banners) {
-		Screen.width = width;
-		Screen.height = height;
 		var seen = new HashSet<int>();
 		for (int seed = 0; seed < 20; seed++) {
 			Host.Clear();
 			UnityEngine.Random.InitState(seed);
-			Host.AddCompanyAd();
-			Start();
-			Host.Frame(0.1f);
+			StartAd(width, height);
 			int banner = DrawnBanner();
 			Host.Frame(39.0f);
 			Assert.Equal(banner, DrawnBanner());
@@ -63,11 +68,7 @@ public class CompanyAdTests : SceneTest {
 
 	[Fact]
 	public void TapOpensTheCurrentBannersUrlWhileTouchIsEnabled() {
-		Screen.width = 1136;
-		Screen.height = 640;
-		Host.AddCompanyAd();
-		Start();
-		Host.Frame(0.1f);
+		StartAd(1136, 640);
 		string url = "OpenURL http://iprope.example/" + POC_URL[DrawnBanner()] + ".html";
 		Host.Tap(1000, 620);
 		Host.Frame(0.1f);
@@ -101,14 +102,14 @@ public class CompanyAdTests : SceneTest {
 		CompanyAd.AdPut(0);
 		Host.Tap(100, 470);
 		Host.Frame(0.1f);
-		Assert.DoesNotContain(Lines(), l => l.StartsWith("DrawTexture") || l.StartsWith("OpenURL") || l.StartsWith("GL.Vertex3"));
+		Assert.DoesNotContain(Lines(), Shown);
 		CompanyAd.AdPut(1);
 		Host.Frame(0.1f);
 		Assert.Contains(Lines(), l => l.StartsWith("DrawTexture"));
 		CompanyAd.AdPurchase();
 		Host.Tap(100, 470);
 		Host.Frame(0.1f);
-		Assert.DoesNotContain(Lines(), l => l.StartsWith("DrawTexture") || l.StartsWith("OpenURL") || l.StartsWith("GL.Vertex3"));
+		Assert.DoesNotContain(Lines(), Shown);
 	}
 
 	[Theory]
