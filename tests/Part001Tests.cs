@@ -12,10 +12,13 @@ public class CompanyAdTests : SceneTest {
 		return Regex.Matches(text, @"-?[\d.]+").Select(m => float.Parse(m.Value)).ToArray();
 	}
 
-	// The banner drawn this frame on a pad's atlas: its strips stand 128 pixels apart from 934 down.
+	// Each banner's strip top on the pad's atlas, then on the phone's.
+	static readonly int[] STRIP_TOP = { 934, 806, 678, 550, 422, 294, 924, 796, 668, 412, 284, 156 };
+
+	// The banner drawn this frame.
 	int DrawnBanner() {
 		float v = Numbers(Lines().Single(l => l.StartsWith("DrawTexture")).Split(" uv ")[1])[1];
-		return (int)Math.Round((934 - v * 1024) / 128);
+		return Array.IndexOf(STRIP_TOP, (int)Math.Round(v * 1024)) % 6;
 	}
 
 	// A banner started on a screen of that size, drawn once.
@@ -33,7 +36,7 @@ public class CompanyAdTests : SceneTest {
 
 	[Theory]
 	[InlineData(320, 480, "iphone_tex (0, 0, 320, 50)")]
-	[InlineData(1136, 640, "ipad_tex (496, 0, 640, 100)")]
+	[InlineData(1136, 640, "iphone_tex (496, 0, 640, 100)")]
 	[InlineData(1024, 768, "ipad_tex (296, 0, 728, 66)")]
 	[InlineData(2048, 1536, "ipad_tex (592, 0, 1456, 132)")]
 	public void SetsUpForTheScreenRightAligned(int width, int height, string drawn) {
@@ -91,7 +94,7 @@ public class CompanyAdTests : SceneTest {
 		Host.Frame(0.1f);
 		string[] lines = Lines();
 		Assert.Contains(url, lines);
-		Assert.Contains(lines, l => l.StartsWith("DrawTexture ipad_tex (0, 300, 640, 100)"));
+		Assert.Contains(lines, l => l.StartsWith("DrawTexture iphone_tex (0, 300, 640, 100)"));
 	}
 
 	[Fact]
@@ -114,7 +117,7 @@ public class CompanyAdTests : SceneTest {
 
 	[Theory]
 	[InlineData(320, 480, "iphone_mat")]
-	[InlineData(1136, 640, "ipad_mat")]
+	[InlineData(1024, 768, "ipad_mat")]
 	public void PostRenderEmitsTheBannersQuad(int width, int height, string material) {
 		Screen.width = width;
 		Screen.height = height;

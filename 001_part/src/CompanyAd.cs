@@ -211,7 +211,7 @@ public class CompanyAd : MonoBehaviour {
 			switch(adno){
 				// スキージャンプpico
 				case 0:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, skijump_paduv, 0,0,0,0);
 					}
 					else{
@@ -221,7 +221,7 @@ public class CompanyAd : MonoBehaviour {
 				break;
 				//パズルダンジョン
 				case 1:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, pd_paduv, 0,0,0,0);
 					}
 					else{				
@@ -231,7 +231,7 @@ public class CompanyAd : MonoBehaviour {
 				break;
 				// ラッキーシャインHD
 				case 2:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, rahd_paduv, 0,0,0,0);
 					}
 					else{				
@@ -241,7 +241,7 @@ public class CompanyAd : MonoBehaviour {
 				break;
 				//９DG
 				case 3:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, ndg_paduv, 0,0,0,0);
 					}
 					else{				
@@ -251,7 +251,7 @@ public class CompanyAd : MonoBehaviour {
 				break;
 				//all in coin
 				case 4:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, poc_paduv, 0,0,0,0);
 					}
 					else{				
@@ -261,7 +261,7 @@ public class CompanyAd : MonoBehaviour {
 				break;
 				//all in coin ぱすて☆に夢中
 				case 5:{
-					if(resolution >= 1 ){
+					if(resolution >= 2 ){
 						Graphics.DrawTexture(ad_pos, ipad_tex, past_paduv, 0,0,0,0);
 					}
 					else{				
@@ -281,7 +281,7 @@ public class CompanyAd : MonoBehaviour {
 
          // The material pass is set before any vertex is issued. The TextureSupport calls only
          // emit coordinates and draw with whatever pass is active.
-         if(resolution >= 1 ){
+         if(resolution >= 2 ){
             ipad_mat.SetPass(0);
          }
 		 else {
@@ -291,7 +291,7 @@ public class CompanyAd : MonoBehaviour {
 		switch(adno){
 			// スキージャンプpico
 			case 0:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, skijump_paduv);
 				}
 				else{
@@ -301,7 +301,7 @@ public class CompanyAd : MonoBehaviour {
 			break;
 			//パズルダンジョン
 			case 1:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, pd_paduv);
 				}
 				else{				
@@ -311,7 +311,7 @@ public class CompanyAd : MonoBehaviour {
 			break;
 			// ラッキーシャイン
 			case 2:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, rahd_paduv);
 				}
 				else{				
@@ -321,7 +321,7 @@ public class CompanyAd : MonoBehaviour {
 			break;
 			//９DG
 			case 3:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, ndg_paduv);
 				}
 				else{				
@@ -331,7 +331,7 @@ public class CompanyAd : MonoBehaviour {
 			break;
 			//all in coin
 			case 4:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, poc_paduv);
 				}
 				else{				
@@ -341,7 +341,7 @@ public class CompanyAd : MonoBehaviour {
 			break;
 			//all in coin ぱすて☆に夢中
 			case 5:{
-				if(resolution >= 1 ){
+				if(resolution >= 2 ){
 					TextureSupport.GraphicsDrawTexture(ad_pos, past_paduv);
 				}
 				else{				
