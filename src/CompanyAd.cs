@@ -104,8 +104,8 @@ public class CompanyAd : MonoBehaviour {
 	public static void SetPosition(int x,int y){
 		if(myObj){
 			//まだ表示していない時には使わないこと
-			myObj.ad_pos.x = (float)x;
-			myObj.ad_pos.y = (float)y;
+			myObj.ad_pos.x = x;
+			myObj.ad_pos.y = y;
 		}
 	}	
 	

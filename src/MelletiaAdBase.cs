@@ -152,13 +152,13 @@ public class MelletiaAdBase : MonoBehaviour {
 	Rect GetTextureRect( int index ) {
 		var uv_x = 0.0f;
 		var uv_y = 0.0f;
-		var uv_w = m_TexSize.x / (float)tex.width;
-		var uv_h = m_TexSize.y / (float)tex.height;
-		float max_y = (float)m_TexSeparate / (float)tex.height;
+		var uv_w = m_TexSize.x / tex.width;
+		var uv_h = m_TexSize.y / tex.height;
+		float max_y = (float)m_TexSeparate / tex.height;
 		// Banners are stacked from the top of the texture every m_TexSeparate pixels, and UV v
 		// runs bottom-up. For a 1024 tall texture, index 2 gives (256+100)/1024 = 0.348, and 1 -
 		// 0.348 = 0.652 is the strip's lower edge.
-		uv_y = index * max_y + m_TexSize.y / (float)tex.height; 
+		uv_y = index * max_y + m_TexSize.y / tex.height; 
 		uv_y = 1.0f - uv_y;
 		var result = new Rect( uv_x, uv_y, uv_w, uv_h );	
 		return result;

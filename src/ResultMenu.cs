@@ -83,7 +83,7 @@ public class ResultMenu : System.IDisposable {
     private ResultMenuMedalAnim[] mAnimMedalBuf = null;
     private ResultMenuNewAnim[] mAnimNewBuf = null;
 
-	public ResultMenu() :base()
+	public ResultMenu()
 	{
         mMode = eMode.Wait;
         mSubMode = 0;
@@ -273,7 +273,7 @@ public class ResultMenu : System.IDisposable {
                 mCntFlt = 1.0f;
                 mCnt00 = PjGlobal.PROJECT_SEC_COUNT(WAIT_SEC);
             } else {
-                val = (int)(mCntFlt * (float)val);
+                val = (int)(mCntFlt * val);
             }
             GameMenu.SetNumber(p_spr_buf, val, false, false);
 
@@ -310,7 +310,7 @@ public class ResultMenu : System.IDisposable {
         UISprite[] tmp = new UISprite[p_name_buf.Length];
 
         for (int i = 0; i < p_name_buf.Length; i++) {
-            tmp[i] = p_tra.transform.Find(p_name_buf[i]).GetComponent<UISprite>();
+            tmp[i] = p_tra.Find(p_name_buf[i]).GetComponent<UISprite>();
         }
 
         return tmp;

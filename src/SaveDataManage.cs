@@ -7,8 +7,8 @@ class SaveDataManage {
     public static int GetInt(string key, int defaultValue)  { return PlayerPrefs.GetInt(key, defaultValue); }
 
     public static void SetBool(string key, bool value)  { PlayerPrefs.SetInt(key, value ? 1 : 0); }
-    public static bool GetBool(string key) { return (PlayerPrefs.GetInt(key) != 0) ? true : false; }
-    public static bool GetBool(string key, bool defaultValue) { return (PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0) ? true : false; }
+    public static bool GetBool(string key) { return PlayerPrefs.GetInt(key) != 0; }
+    public static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0; }
 
     public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
     public static string GetString(string key) { return PlayerPrefs.GetString(key, string.Empty); }

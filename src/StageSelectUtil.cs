@@ -12,7 +12,7 @@ public class StageSelectUtil {
             p_spr.gameObject.SetActive(false);
         } else {
             p_spr.gameObject.SetActive(true);
-            p_spr.spriteName = (SPRITE_NAME_Number[num]);
+            p_spr.spriteName = SPRITE_NAME_Number[num];
             p_spr.MakePixelPerfect();
         }
     }
