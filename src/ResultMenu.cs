@@ -65,9 +65,9 @@ public class ResultMenu : System.IDisposable {
     private eMode mMode;
     private int mSubMode;
 
-    private int mCnt00;
-    private int mCnt01;
-    private float mCntFlt;
+    private int mWaitCnt;
+    private int mMedalCnt;
+    private float mCountUpRate;
 
     private UISprite[] mSprChapBuf = null;
 	private UISprite[] mSprStageBuf = null;
@@ -88,9 +88,9 @@ public class ResultMenu : System.IDisposable {
         mMode = eMode.Wait;
         mSubMode = 0;
 
-        mCnt00 = 0;
-        mCnt01 = 0;
-        mCntFlt = 0.0f;
+        mWaitCnt = 0;
+        mMedalCnt = 0;
+        mCountUpRate = 0.0f;
         mSoundCnt = 0;
     }
 
@@ -127,9 +127,9 @@ public class ResultMenu : System.IDisposable {
         mMode = eMode.Init;
         mSubMode = 0;
 
-        mCnt00 = PjGlobal.PROJECT_SEC_COUNT(INIT_WAIT_SEC);
-        mCnt01 = 0;
-        mCntFlt = 0.0f;
+        mWaitCnt = PjGlobal.PROJECT_SEC_COUNT(INIT_WAIT_SEC);
+        mMedalCnt = 0;
+        mCountUpRate = 0.0f;
 
         CreateMenu();
     }
@@ -154,9 +154,9 @@ public class ResultMenu : System.IDisposable {
                 break;
             case eMode.Init: // 演出開始
                 {
-                    mCnt00--;
-                    if (mCnt00 <= 0 || push_input_flag) {
-                        mCnt00 = 0;
+                    mWaitCnt--;
+                    if (mWaitCnt <= 0 || push_input_flag) {
+                        mWaitCnt = 0;
                         mMode = eMode.GameScore;
                     }
                 }
@@ -185,32 +185,32 @@ public class ResultMenu : System.IDisposable {
                 if (mSubMode == 0) {
                     mSubMode = 1;
                     if (mScoreNewFlag) {
-                        mCnt00 = PjGlobal.PROJECT_SEC_COUNT(WAIT_SEC);
+                        mWaitCnt = PjGlobal.PROJECT_SEC_COUNT(WAIT_SEC);
                         GameMenu.SetNumber(mSprHighScoreBuf, mTotalScore, false, false);
                         SetActive_New(eNew.Score);
                     }
                     else {
-                        mCnt00 = 0;
+                        mWaitCnt = 0;
                     }
                 }
                 else {
-                    mCnt00--;
-                    if (mCnt00 <= 0 || push_input_flag) {
+                    mWaitCnt--;
+                    if (mWaitCnt <= 0 || push_input_flag) {
                         mMode = eMode.Medal;
-                        mCnt00 = 0;
-                        mCnt01 = 0;
+                        mWaitCnt = 0;
+                        mMedalCnt = 0;
                         mSubMode = 0;
                     }
                 }
                 break;
             case eMode.Medal:
-                mCnt00--;
-                if (mCnt00 <= 0 || push_input_flag) {
-                    if (mCnt01 < mMedalIdx) {
-                        SetActive(mSprMedalBuf[mCnt01], true);
-                        mAnimMedalBuf[mCnt01].Init(mSprMedalBuf[mCnt01].transform);
-                        mCnt01++;
-                        mCnt00 = PjGlobal.PROJECT_SEC_COUNT(MEDAL_WAIT_SEC);
+                mWaitCnt--;
+                if (mWaitCnt <= 0 || push_input_flag) {
+                    if (mMedalCnt < mMedalIdx) {
+                        SetActive(mSprMedalBuf[mMedalCnt], true);
+                        mAnimMedalBuf[mMedalCnt].Init(mSprMedalBuf[mMedalCnt].transform);
+                        mMedalCnt++;
+                        mWaitCnt = PjGlobal.PROJECT_SEC_COUNT(MEDAL_WAIT_SEC);
                         CSoundManage.Play(28);
                     } else {
                         mMode = eMode.Select;
@@ -266,14 +266,14 @@ public class ResultMenu : System.IDisposable {
      */
     bool execCountUp(UISprite[] p_spr_buf, int val, bool skip_flag) {
 
-        if (mCntFlt < 1.0f) {
-            mCntFlt += COUNT_UP_SPD;
+        if (mCountUpRate < 1.0f) {
+            mCountUpRate += COUNT_UP_SPD;
 
-            if (mCntFlt >= 1.0f || skip_flag || val <= 0) {
-                mCntFlt = 1.0f;
-                mCnt00 = PjGlobal.PROJECT_SEC_COUNT(WAIT_SEC);
+            if (mCountUpRate >= 1.0f || skip_flag || val <= 0) {
+                mCountUpRate = 1.0f;
+                mWaitCnt = PjGlobal.PROJECT_SEC_COUNT(WAIT_SEC);
             } else {
-                val = (int)(mCntFlt * val);
+                val = (int)(mCountUpRate * val);
             }
             GameMenu.SetNumber(p_spr_buf, val, false, false);
 
@@ -285,10 +285,10 @@ public class ResultMenu : System.IDisposable {
                 mSoundCnt = 0;
             }
         } else {
-            mCnt00--;
-            if (mCnt00 <= 0 || skip_flag) {
-                mCntFlt = 0.0f;
-                mCnt00 = 0;
+            mWaitCnt--;
+            if (mWaitCnt <= 0 || skip_flag) {
+                mCountUpRate = 0.0f;
+                mWaitCnt = 0;
                 mSoundCnt = 0;
                 return true;
             }
