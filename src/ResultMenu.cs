@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ResultMenu : System.IDisposable {
     // 定数
-    private const float COUNT_UP_SPD   = 0.033333335f;  // カウントアップの速度
+    private const float COUNT_UP_SPD   = 1.0f / PjGlobal.FRAME_RATE;  // カウントアップの速度
     private const float INIT_WAIT_SEC  = 1.0f;          // 演出開始からの待機時間(秒)
     private const float WAIT_SEC       = 0.5f;          // 演出中間の待機時間(秒)
     private const float MEDAL_WAIT_SEC = 0.25f;         // メダルが出るまでの待機時間(秒)

@@ -4,7 +4,7 @@ using UnityEngine;
  * New表示の演出(拡大縮小を繰り返す)
  */
 public class ResultMenuNewAnim {
-    private const int ANIM_FRAME = 30;          // 1周期のフレーム数
+    private const int ANIM_FRAME = PjGlobal.FRAME_RATE;  // 1周期のフレーム数(1秒)
     private const float PULSE_SCALE = 0.2f;     // 拡大率の振れ幅
 
     private UISprite mSpr = null;
